@@ -9,6 +9,7 @@ using System.Reflection;
 using System.IO;
 using Dbasic;
 using Dbasic.EnhancedControls;
+using Timer = System.Windows.Forms.Timer;
 namespace Dbasic
 
 {
@@ -38,8 +39,8 @@ public class b4p
 	public string timeFormat = "HH:mm"; 
 	public Hashtable htStreams = new Hashtable();
 	/// <summary>
-	/// CodeBase is a URI-style path here, so it may carry a "file:\" prefix that the constructor
-	/// strips before use.
+	/// CodeBase is a URI-style path here, so it may carry a "file:\" prefix (or "file:" off Windows)
+	/// that the constructor strips before use.
 	/// </summary>
 	public string b4pdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 	public static CultureInfo cul = new CultureInfo("en-US",false);
@@ -188,6 +189,7 @@ public class b4p
 		    b4pdir = b4pdir.Remove(0,6);
 		   if (Environment.OSVersion.Platform != System.PlatformID.WinCE) cPPC = "false";
 	     }
+		 else if (b4pdir.StartsWith("file:")) b4pdir = b4pdir.Remove(0,5); // "file:/" off Windows
 	    var__main_args = args;
 	    initialize();
 	    _globals();
@@ -314,7 +316,7 @@ public class b4p
 		// Any earlier object under this name is removed from the name map before it is replaced,
 		// so the map never keeps a stale entry.
 		if(htControls["__main_formlib1"] != null) CEnhancedObject.htShemotAzamim.Remove(htControls["__main_formlib1"]);
-		 __main_formlib1 = new FormLib.FormLib((Form)CEnhancedObject.GetControlStringOrRef("main","CyvoVikLauncher"),this);
+		 __main_formlib1 = new FormLib.FormLib((Form)CEnhancedObject.GetControlStringOrRef("main","GenyLauncher"),this);
 		htControls["__main_formlib1"] = __main_formlib1;
 		CEnhancedObject.htShemotAzamim[__main_formlib1] = "__main_formlib1";
 		 __main_formlib1.FullScreen( bool.Parse(cPPC.ToLower(cul)));
@@ -325,7 +327,7 @@ public class b4p
 		 __main_ofrm = new Door.Object(bool.Parse("false".ToLower(cul)));
 		htControls["__main_ofrm"] = __main_ofrm;
 		CEnhancedObject.htShemotAzamim[__main_ofrm] = "__main_ofrm";
-		 __main_ofrm.FromControl( (Control) CEnhancedObject.GetControlStringOrRef("main","CyvoVikLauncher"));
+		 __main_ofrm.FromControl( (Control) CEnhancedObject.GetControlStringOrRef("main","GenyLauncher"));
 		 // The launcher stays above other windows until a boot is chosen, when TopMost is turned
 		 // back off.
 		 __main_ofrm.SetProperty("TopMost","true");
