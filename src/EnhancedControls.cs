@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 namespace Dbasic.EnhancedControls
@@ -29,8 +28,7 @@ namespace Dbasic.EnhancedControls
 		public void show()
 		{
 			program.shownForm = this;
-			if (program.mainForm == null) program.mainForm = this;
-			Show();
+			if (program.mainForm == null) program.mainForm = this; // which Application.Run shows
 		}
 	}
 
