@@ -230,10 +230,10 @@ public class LauncherTests
 	{
 		Run(delegate
 		{
-			foreach (string android in new[] { "__main_btnautowindows", "__main_imgradioandroid", "__main_imgradiowm", "__main_btnautoandroid" })
+			foreach (string control in new[] { "__main_btnautowindows", "__main_imgradioandroid", "__main_imgradiowm", "__main_btnautoandroid" })
 			{
-				bool toAndroid = android.EndsWith("android");
-				Click(android);
+				bool toAndroid = control.EndsWith("android");
+				Click(control);
 				Assert.Equal(toAndroid ? 1 : 0, Get("AutoBootAndroid"));
 				Assert.True(Shows("__main_imgradioandroid", toAndroid ? "radiobtn-on.jpg" : "radiobtn-off.jpg"));
 				Assert.True(Shows("__main_imgradiowm", toAndroid ? "radiobtn-off.jpg" : "radiobtn-on.jpg"));
