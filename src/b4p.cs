@@ -226,7 +226,7 @@ public class b4p
 	{ 
 	 try {
 		string cScriptPath = "";
-		string zCurrentUser = "";
+		string cStorageBootMode = "";
 		 // TopMost is dropped and the countdown stopped first, so the launcher neither stays above
 		 // the started system nor ticks into a second boot.
 		 __main_ofrm.SetProperty("TopMost","false");
@@ -234,13 +234,13 @@ public class b4p
 		 __main_labelstatus.Text =  "Booting Android";
 		 // StorageBootMode is read before the root key changes, so it comes from whichever root
 		 // was selected last.
-		 zCurrentUser = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"StorageBootMode"));
+		 cStorageBootMode = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"StorageBootMode"));
 		 // The storage profile keys are looked up under this root, not the one used for the
 		 // launcher's own settings.
 		 __main_reg.RootKey(2147483650u);
 		 // A StorageBootMode of "1" selects the SDMemory profile folder; any other value,
 		 // including empty, selects the moviNAND folder.
-		 if (LCompareEqual(zCurrentUser, "1"))
+		 if (LCompareEqual(cStorageBootMode, "1"))
 		 { 
 			cScriptPath = __main_reg.GetString(var__main_keysdmemory,"Folder");
 			// The profile's Folder value is taken as a path relative to the root of the file
