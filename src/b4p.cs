@@ -9,6 +9,7 @@ using System.Reflection;
 using System.IO;
 using Dbasic;
 using Dbasic.EnhancedControls;
+using Microsoft.Win32;
 using Timer = System.Windows.Forms.Timer;
 namespace Dbasic
 
@@ -237,7 +238,7 @@ public class b4p
 		 cStorageBootMode = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"StorageBootMode"));
 		 // The storage profile keys are looked up under this root, not the one used for the
 		 // launcher's own settings.
-		 __main_reg.RootKey(2147483650u);
+		 __main_reg.RootKey(RegistryHive.LocalMachine);
 		 // A StorageBootMode of "1" selects the SDMemory profile folder; any other value,
 		 // including empty, selects the moviNAND folder.
 		 if (LCompareEqual(cStorageBootMode, "1"))
@@ -267,7 +268,7 @@ public class b4p
 	{ 
 	 try {
 		string cAB;
-		 __main_reg.RootKey(2147483649u);
+		 __main_reg.RootKey(RegistryHive.CurrentUser);
 		 cAB = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"AutoBootEnabled"));
 		 // Turning auto boot off also turns fast boot off and stops the countdown. This keeps the
 		 // rule that fast boot is only on together with auto boot. Turning it on does not start a
@@ -338,7 +339,7 @@ public class b4p
 		 // Settings are read and written under this root key. bootandroid switches to a different
 		 // root for the storage profiles, so every settings access sets this root again before
 		 // touching the key.
-		 __main_reg.RootKey(2147483649u);
+		 __main_reg.RootKey(RegistryHive.CurrentUser);
 		 cAB = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"AutoBootEnabled"));
 		 cFB = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"FastBootEnabled"));
 		 cBA = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"AutoBootAndroid"));
@@ -411,7 +412,7 @@ public class b4p
 	 try {
 		string cAB = "";
 		string cFB = "";
-		 __main_reg.RootKey(2147483649u);
+		 __main_reg.RootKey(RegistryHive.CurrentUser);
 		 cAB = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"AutoBootEnabled"));
 		 cFB = Other.GetStringFromObject(__main_reg.GetValue(var__main_key,"FastBootEnabled"));
 		 // Fast boot can only be switched on while auto boot is on. Switching it off also stops
@@ -458,7 +459,7 @@ public class b4p
 		 // empty, so this fires exactly when the count reaches 0.
 		 if (LCompareEqual(var__main_n, "0"))
 		 {
-			 __main_reg.RootKey(2147483649u);
+			 __main_reg.RootKey(RegistryHive.CurrentUser);
 			cAB = Other.GetStringFromObject( __main_reg.GetValue( var__main_key,"AutoBootAndroid"));
 			 // The zero-padded name gives "runcc_progress-00.bmp" for the final frame, matching
 			 // the "-0" + n naming used for single-digit steps.

@@ -6,10 +6,9 @@ namespace Registry
 	public class Registry
 	{
 		private RegistryKey root;
-		// 2147483649 is HKEY_CURRENT_USER, 2147483650 HKEY_LOCAL_MACHINE
-		public void RootKey(uint hive)
+		public void RootKey(RegistryHive hive)
 		{
-			root = RegistryKey.OpenBaseKey((RegistryHive) unchecked((int) hive), RegistryView.Default);
+			root = RegistryKey.OpenBaseKey(hive, RegistryView.Default);
 		}
 		// null when the key or the value is missing
 		public object GetValue(string key, string name)
