@@ -231,7 +231,7 @@ public class b4p
 		 // TopMost is dropped and the countdown stopped first, so the launcher neither stays above
 		 // the started system nor ticks into a second boot.
 		 __main_ofrm.SetProperty("TopMost","false");
-		 __main_timer1.Enabled = bool.Parse("false".ToLower(cul));
+		 __main_timer1.Enabled = false;
 		 __main_labelstatus.Text =  "Booting Android";
 		 // StorageBootMode is read before the root key changes, so it comes from whichever root
 		 // was selected last.
@@ -277,8 +277,8 @@ public class b4p
 		 { 
 			 __main_imgcheckauto.MyBitmap =  Other.GetBitmapFromString(b4pdir + "\\checkbtn-off.jpg");
 			 __main_reg.SetDWordValue(var__main_key,"AutoBootEnabled",0);
-			 __main_timer1.Enabled = bool.Parse("false".ToLower(cul));
-			 __main_imageprogress.Visible = bool.Parse("false".ToLower(cul));
+			 __main_timer1.Enabled = false;
+			 __main_imageprogress.Visible = false;
 			 __main_labelstatus.Text =  "";
 			 __main_imgcheckfast.MyBitmap =  Other.GetBitmapFromString(b4pdir + "\\checkbtn-off.jpg");
 			 __main_reg.SetDWordValue(var__main_key,"FastBootEnabled",0);
@@ -303,7 +303,7 @@ public class b4p
  	private string __main_btnbootwindows_click() 
 	{ 
 	 try {
-		 __main_imageprogress.Visible = bool.Parse("false".ToLower(cul));
+		 __main_imageprogress.Visible = false;
 		 __main_bootwindows();
 		if(mainForm != null) mainForm.Close(); else CloseProgram();
 		 return ""; } catch(Exception exSub) { ShowError(exSub,"__main_btnbootwindows_click"); return "";} 
@@ -325,7 +325,7 @@ public class b4p
 		 __main_genylauncher.MyBitmap =  Other.GetBitmapFromString(b4pdir + "\\genydualboot-bg.jpg");
 		 __main_genylauncher.show();
 		if(htControls["__main_ofrm"] != null) CEnhancedObject.htShemotAzamim.Remove(htControls["__main_ofrm"]);
-		 __main_ofrm = new Door.Object(bool.Parse("false".ToLower(cul)));
+		 __main_ofrm = new Door.Object(false);
 		htControls["__main_ofrm"] = __main_ofrm;
 		CEnhancedObject.htShemotAzamim[__main_ofrm] = "__main_ofrm";
 		 __main_ofrm.FromControl( (Control) CEnhancedObject.GetControlStringOrRef("main","GenyLauncher"));
@@ -388,7 +388,7 @@ public class b4p
 			 // The start-up countdown runs at one tick per second, overriding the 500 ms interval
 			 // set in initialize.
 			 __main_timer1.Interval =  1000;
-			 __main_timer1.Enabled = bool.Parse("true".ToLower(cul));
+			 __main_timer1.Enabled = true;
 			 // Only the fast-boot start value of 3 is a single digit and needs the "-0" prefix
 			 // ("runcc_progress-03.bmp"). The default 10 maps to "runcc_progress-10.bmp".
 			 if (LCompareEqual(var__main_n, "3"))
@@ -399,7 +399,7 @@ public class b4p
 			 { 
 				 __main_imageprogress.MyBitmap =  Other.GetBitmapFromString(b4pdir + "\\runcc_progress-" +var__main_n + ".bmp");
 			 }
-			 __main_imageprogress.Visible = bool.Parse("true".ToLower(cul));
+			 __main_imageprogress.Visible = true;
 		 } 
 		 else 
 		 { 
@@ -421,8 +421,8 @@ public class b4p
 		 {
 			 __main_imgcheckfast.MyBitmap =  Other.GetBitmapFromString(b4pdir + "\\checkbtn-off.jpg");
 			 __main_reg.SetDWordValue(var__main_key,"FastBootEnabled",0);
-			 __main_timer1.Enabled = bool.Parse("false".ToLower(cul));
-			 __main_imageprogress.Visible = bool.Parse("false".ToLower(cul));
+			 __main_timer1.Enabled = false;
+			 __main_imageprogress.Visible = false;
 			 __main_labelstatus.Text =  "";
 		 } 
 		 else 
@@ -478,7 +478,7 @@ public class b4p
 			if(mainForm != null) mainForm.Close(); else CloseProgram();
 			 return ""; 
 		 } 
-		 __main_imageprogress.Visible = bool.Parse("true".ToLower(cul));
+		 __main_imageprogress.Visible = true;
 		 // Every value reached during ticking is a single digit, from 9 down to 1, so the "-0"
 		 // prefix always applies here. For example, n = 7 loads "runcc_progress-07.bmp".
 		 __main_imageprogress.MyBitmap =  Other.GetBitmapFromString(b4pdir + "\\runcc_progress-0" +var__main_n + ".bmp");
@@ -487,7 +487,7 @@ public class b4p
  	private string __main_btnbootandroid_click() 
 	{ 
 	 try {
-		 __main_imageprogress.Visible = bool.Parse("false".ToLower(cul));
+		 __main_imageprogress.Visible = false;
 		 __main_bootandroid();
 		if(mainForm != null) mainForm.Close(); else CloseProgram();
 		 return ""; } catch(Exception exSub) { ShowError(exSub,"__main_btnbootandroid_click"); return "";} 
@@ -508,7 +508,7 @@ public class b4p
 	{ 
 	 try {
 		 __main_ofrm.SetProperty("TopMost","false");
-		 __main_timer1.Enabled = bool.Parse("false".ToLower(cul));
+		 __main_timer1.Enabled = false;
 		 __main_labelstatus.Text =  "Booting Windows";
 		 return ""; } catch(Exception exSub) { ShowError(exSub,"__main_bootwindows"); return "";} 
 	}
@@ -577,8 +577,8 @@ public class b4p
 		 __main_imgcheckfast.Width =  42;
 		 __main_imgcheckfast.Height =  36;
 		 __main_imgcheckfast.BackColor = Color.FromArgb(-657956);
-		 __main_imgcheckfast.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_imgcheckfast.Visible = bool.Parse("true".ToLower(cul));
+		 __main_imgcheckfast.Enabled = true;
+		 __main_imgcheckfast.Visible = true;
 		 __main_imgcheckfast.MyImageMode = "cCenterImage";
 		 __main_imgcheckfast.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_imgcheckfast);
@@ -592,8 +592,8 @@ public class b4p
 		 __main_imgcheckauto.Width =  42;
 		 __main_imgcheckauto.Height =  36;
 		 __main_imgcheckauto.BackColor = Color.FromArgb(-657956);
-		 __main_imgcheckauto.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_imgcheckauto.Visible = bool.Parse("true".ToLower(cul));
+		 __main_imgcheckauto.Enabled = true;
+		 __main_imgcheckauto.Visible = true;
 		 __main_imgcheckauto.MyImageMode = "cCenterImage";
 		 __main_imgcheckauto.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_imgcheckauto);
@@ -607,8 +607,8 @@ public class b4p
 		 __main_imgradiowm.Width =  32;
 		 __main_imgradiowm.Height =  32;
 		 __main_imgradiowm.BackColor = Color.FromArgb(-657956);
-		 __main_imgradiowm.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_imgradiowm.Visible = bool.Parse("true".ToLower(cul));
+		 __main_imgradiowm.Enabled = true;
+		 __main_imgradiowm.Visible = true;
 		 __main_imgradiowm.MyImageMode = "cCenterImage";
 		 __main_imgradiowm.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_imgradiowm);
@@ -622,8 +622,8 @@ public class b4p
 		 __main_imgradioandroid.Width =  32;
 		 __main_imgradioandroid.Height =  32;
 		 __main_imgradioandroid.BackColor = Color.FromArgb(-657956);
-		 __main_imgradioandroid.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_imgradioandroid.Visible = bool.Parse("true".ToLower(cul));
+		 __main_imgradioandroid.Enabled = true;
+		 __main_imgradioandroid.Visible = true;
 		 __main_imgradioandroid.MyImageMode = "cCenterImage";
 		 __main_imgradioandroid.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_imgradioandroid);
@@ -641,8 +641,8 @@ public class b4p
 		 __main_btnfastboot.ForeColor = Color.FromArgb(-16777216);
 		 __main_btnfastboot.imageMode = "cCenterImage";
 		 __main_btnfastboot.Transparent = true;
-		 __main_btnfastboot.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_btnfastboot.Visible = bool.Parse("true".ToLower(cul));
+		 __main_btnfastboot.Enabled = true;
+		 __main_btnfastboot.Visible = true;
 		 __main_btnfastboot.Font = new Font(__main_btnfastboot.Font.Name,9f,__main_btnfastboot.Font.Style);
 		 __main_btnfastboot.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_btnfastboot);
@@ -660,8 +660,8 @@ public class b4p
 		 __main_btnautoboot.ForeColor = Color.FromArgb(-16777216);
 		 __main_btnautoboot.imageMode = "cCenterImage";
 		 __main_btnautoboot.Transparent = true;
-		 __main_btnautoboot.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_btnautoboot.Visible = bool.Parse("true".ToLower(cul));
+		 __main_btnautoboot.Enabled = true;
+		 __main_btnautoboot.Visible = true;
 		 __main_btnautoboot.Font = new Font(__main_btnautoboot.Font.Name,9f,__main_btnautoboot.Font.Style);
 		 __main_btnautoboot.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_btnautoboot);
@@ -679,8 +679,8 @@ public class b4p
 		 __main_btnautoandroid.ForeColor = Color.FromArgb(-16777216);
 		 __main_btnautoandroid.imageMode = "cCenterImage";
 		 __main_btnautoandroid.Transparent = true;
-		 __main_btnautoandroid.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_btnautoandroid.Visible = bool.Parse("true".ToLower(cul));
+		 __main_btnautoandroid.Enabled = true;
+		 __main_btnautoandroid.Visible = true;
 		 __main_btnautoandroid.Font = new Font(__main_btnautoandroid.Font.Name,9f,__main_btnautoandroid.Font.Style);
 		 __main_btnautoandroid.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_btnautoandroid);
@@ -694,9 +694,9 @@ public class b4p
 		 __main_imageprogress.Width =  380;
 		 __main_imageprogress.Height =  22;
 		 __main_imageprogress.BackColor = Color.FromArgb(-657956);
-		 __main_imageprogress.Enabled = bool.Parse("true".ToLower(cul));
+		 __main_imageprogress.Enabled = true;
 		 // The progress bar starts hidden and is shown only when a countdown runs.
-		 __main_imageprogress.Visible = bool.Parse("false".ToLower(cul));
+		 __main_imageprogress.Visible = false;
 		 __main_imageprogress.MyImageMode = "cCenterImage";
 		 __main_imageprogress.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_imageprogress);
@@ -714,8 +714,8 @@ public class b4p
 		 __main_btnbootandroid.ForeColor = Color.FromArgb(-16777216);
 		 __main_btnbootandroid.imageMode = "cCenterImage";
 		 __main_btnbootandroid.Transparent = true;
-		 __main_btnbootandroid.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_btnbootandroid.Visible = bool.Parse("true".ToLower(cul));
+		 __main_btnbootandroid.Enabled = true;
+		 __main_btnbootandroid.Visible = true;
 		 __main_btnbootandroid.Font = new Font(__main_btnbootandroid.Font.Name,9f,__main_btnbootandroid.Font.Style);
 		 __main_btnbootandroid.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_btnbootandroid);
@@ -733,8 +733,8 @@ public class b4p
 		 __main_btnbootwindows.ForeColor = Color.FromArgb(-16777216);
 		 __main_btnbootwindows.imageMode = "cCenterImage";
 		 __main_btnbootwindows.Transparent = true;
-		 __main_btnbootwindows.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_btnbootwindows.Visible = bool.Parse("true".ToLower(cul));
+		 __main_btnbootwindows.Enabled = true;
+		 __main_btnbootwindows.Visible = true;
 		 __main_btnbootwindows.Font = new Font(__main_btnbootwindows.Font.Name,9f,__main_btnbootwindows.Font.Style);
 		 __main_btnbootwindows.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_btnbootwindows);
@@ -750,8 +750,8 @@ public class b4p
 		 __main_labelstatus.Text =  "";
 		 __main_labelstatus.BackColor = Color.FromArgb(-2302756);
 		 __main_labelstatus.ForeColor = Color.FromArgb(-16777216);
-		 __main_labelstatus.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_labelstatus.Visible = bool.Parse("true".ToLower(cul));
+		 __main_labelstatus.Enabled = true;
+		 __main_labelstatus.Visible = true;
 		 __main_labelstatus.Transparent = true;
 		 __main_labelstatus.Font = new Font(__main_labelstatus.Font.Name,12f,__main_labelstatus.Font.Style);
 		 __main_genylauncher.Controls.Add(__main_labelstatus);
@@ -760,7 +760,7 @@ public class b4p
 		__main_timer1 = new CEnhancedTimer(this);
 		htControls.Add("__main_timer1",__main_timer1);
 		__main_timer1.name = "__main_timer1";
-		 __main_timer1.Enabled = bool.Parse("false".ToLower(cul));
+		 __main_timer1.Enabled = false;
 		 // This 500 ms value is only the default; app_start sets 1000 ms before enabling the
 		 // timer.
 		 __main_timer1.Interval =  500;
@@ -778,8 +778,8 @@ public class b4p
 		 __main_btnautowindows.ForeColor = Color.FromArgb(-16777216);
 		 __main_btnautowindows.imageMode = "cCenterImage";
 		 __main_btnautowindows.Transparent = true;
-		 __main_btnautowindows.Enabled = bool.Parse("true".ToLower(cul));
-		 __main_btnautowindows.Visible = bool.Parse("true".ToLower(cul));
+		 __main_btnautowindows.Enabled = true;
+		 __main_btnautowindows.Visible = true;
 		 __main_btnautowindows.Font = new Font(__main_btnautowindows.Font.Name,9f,__main_btnautowindows.Font.Style);
 		 __main_btnautowindows.AddEvents();
 		 __main_genylauncher.Controls.Add(__main_btnautowindows);
