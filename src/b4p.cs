@@ -563,7 +563,7 @@ public class b4p
 		htControls.Add("__main_genylauncher",__main_genylauncher);
 		__main_genylauncher.name = "__main_genylauncher";
 		 __main_genylauncher.Text = "";
-		 __main_genylauncher.BackColor = Color.FromArgb(-2302756);
+		 __main_genylauncher.BackColor = Color.Gainsboro;
 		 // The form background is painted once into its graphics buffer at its starting size.
 		 __main_genylauncher.graphics.FillRectangle( new SolidBrush( __main_genylauncher.BackColor), 0,0, __main_genylauncher.Width, __main_genylauncher.Height);
 		 __main_genylauncher.AddEvents();
@@ -576,7 +576,7 @@ public class b4p
 		 __main_imgcheckfast.Top =  512;
 		 __main_imgcheckfast.Width =  42;
 		 __main_imgcheckfast.Height =  36;
-		 __main_imgcheckfast.BackColor = Color.FromArgb(-657956);
+		 __main_imgcheckfast.BackColor = Color.Beige;
 		 __main_imgcheckfast.Enabled = true;
 		 __main_imgcheckfast.Visible = true;
 		 __main_imgcheckfast.MyImageMode = "cCenterImage";
@@ -591,7 +591,7 @@ public class b4p
 		 __main_imgcheckauto.Top =  444;
 		 __main_imgcheckauto.Width =  42;
 		 __main_imgcheckauto.Height =  36;
-		 __main_imgcheckauto.BackColor = Color.FromArgb(-657956);
+		 __main_imgcheckauto.BackColor = Color.Beige;
 		 __main_imgcheckauto.Enabled = true;
 		 __main_imgcheckauto.Visible = true;
 		 __main_imgcheckauto.MyImageMode = "cCenterImage";
@@ -606,7 +606,7 @@ public class b4p
 		 __main_imgradiowm.Top =  336;
 		 __main_imgradiowm.Width =  32;
 		 __main_imgradiowm.Height =  32;
-		 __main_imgradiowm.BackColor = Color.FromArgb(-657956);
+		 __main_imgradiowm.BackColor = Color.Beige;
 		 __main_imgradiowm.Enabled = true;
 		 __main_imgradiowm.Visible = true;
 		 __main_imgradiowm.MyImageMode = "cCenterImage";
@@ -621,7 +621,7 @@ public class b4p
 		 __main_imgradioandroid.Top =  336;
 		 __main_imgradioandroid.Width =  32;
 		 __main_imgradioandroid.Height =  32;
-		 __main_imgradioandroid.BackColor = Color.FromArgb(-657956);
+		 __main_imgradioandroid.BackColor = Color.Beige;
 		 __main_imgradioandroid.Enabled = true;
 		 __main_imgradioandroid.Visible = true;
 		 __main_imgradioandroid.MyImageMode = "cCenterImage";
@@ -638,7 +638,7 @@ public class b4p
 		 __main_btnfastboot.Height =  60;
 		 __main_btnfastboot.Text =  "";
 		 __main_btnfastboot.BackColor = Color.FromArgb(-2830136);
-		 __main_btnfastboot.ForeColor = Color.FromArgb(-16777216);
+		 __main_btnfastboot.ForeColor = Color.Black;
 		 __main_btnfastboot.imageMode = "cCenterImage";
 		 __main_btnfastboot.Transparent = true;
 		 __main_btnfastboot.Enabled = true;
@@ -657,7 +657,7 @@ public class b4p
 		 __main_btnautoboot.Height =  60;
 		 __main_btnautoboot.Text =  "";
 		 __main_btnautoboot.BackColor = Color.FromArgb(-2830136);
-		 __main_btnautoboot.ForeColor = Color.FromArgb(-16777216);
+		 __main_btnautoboot.ForeColor = Color.Black;
 		 __main_btnautoboot.imageMode = "cCenterImage";
 		 __main_btnautoboot.Transparent = true;
 		 __main_btnautoboot.Enabled = true;
@@ -676,7 +676,7 @@ public class b4p
 		 __main_btnautoandroid.Height =  80;
 		 __main_btnautoandroid.Text =  "";
 		 __main_btnautoandroid.BackColor = Color.FromArgb(-2830136);
-		 __main_btnautoandroid.ForeColor = Color.FromArgb(-16777216);
+		 __main_btnautoandroid.ForeColor = Color.Black;
 		 __main_btnautoandroid.imageMode = "cCenterImage";
 		 __main_btnautoandroid.Transparent = true;
 		 __main_btnautoandroid.Enabled = true;
@@ -693,7 +693,7 @@ public class b4p
 		 __main_imageprogress.Top =  725;
 		 __main_imageprogress.Width =  380;
 		 __main_imageprogress.Height =  22;
-		 __main_imageprogress.BackColor = Color.FromArgb(-657956);
+		 __main_imageprogress.BackColor = Color.Beige;
 		 __main_imageprogress.Enabled = true;
 		 // The progress bar starts hidden and is shown only when a countdown runs.
 		 __main_imageprogress.Visible = false;
@@ -711,7 +711,7 @@ public class b4p
 		 __main_btnbootandroid.Height =  190;
 		 __main_btnbootandroid.Text =  "";
 		 __main_btnbootandroid.BackColor = Color.FromArgb(-2830136);
-		 __main_btnbootandroid.ForeColor = Color.FromArgb(-16777216);
+		 __main_btnbootandroid.ForeColor = Color.Black;
 		 __main_btnbootandroid.imageMode = "cCenterImage";
 		 __main_btnbootandroid.Transparent = true;
 		 __main_btnbootandroid.Enabled = true;
@@ -730,7 +730,7 @@ public class b4p
 		 __main_btnbootwindows.Height =  190;
 		 __main_btnbootwindows.Text =  "";
 		 __main_btnbootwindows.BackColor = Color.FromArgb(-2830136);
-		 __main_btnbootwindows.ForeColor = Color.FromArgb(-16777216);
+		 __main_btnbootwindows.ForeColor = Color.Black;
 		 __main_btnbootwindows.imageMode = "cCenterImage";
 		 __main_btnbootwindows.Transparent = true;
 		 __main_btnbootwindows.Enabled = true;
@@ -748,8 +748,8 @@ public class b4p
 		 __main_labelstatus.Width =  240;
 		 __main_labelstatus.Height =  50;
 		 __main_labelstatus.Text =  "";
-		 __main_labelstatus.BackColor = Color.FromArgb(-2302756);
-		 __main_labelstatus.ForeColor = Color.FromArgb(-16777216);
+		 __main_labelstatus.BackColor = Color.Gainsboro;
+		 __main_labelstatus.ForeColor = Color.Black;
 		 __main_labelstatus.Enabled = true;
 		 __main_labelstatus.Visible = true;
 		 __main_labelstatus.Transparent = true;
@@ -775,7 +775,7 @@ public class b4p
 		 __main_btnautowindows.Height =  80;
 		 __main_btnautowindows.Text =  "";
 		 __main_btnautowindows.BackColor = Color.FromArgb(-2830136);
-		 __main_btnautowindows.ForeColor = Color.FromArgb(-16777216);
+		 __main_btnautowindows.ForeColor = Color.Black;
 		 __main_btnautowindows.imageMode = "cCenterImage";
 		 __main_btnautowindows.Transparent = true;
 		 __main_btnautowindows.Enabled = true;
